@@ -155,7 +155,7 @@ public static class ExampleHost
             GameObject button=GameObject.Find(buttonName);
             if(button==null)
             {
-                Console.WriteLine("No button: "+line.Substring(6));
+                Console.WriteLine("No button: "+string.Join(" ",words.Skip(1)));
                 return;
             }
             if(button.GetComponent<Button>().interactable)
