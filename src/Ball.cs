@@ -33,9 +33,9 @@ public class Ball : MonoBehaviour, IPause//Ball.cs is the class which manages ev
         	transform.position=GameManager.Instance._Paddle.transform.position-offset;
         }
 
-		// Space or the end of the first touch fires the ball; ballMoved stops the touch path from
-		// firing again.
-		if (Input.GetKeyDown (KeyCode.Space)) 
+		// Space or the end of the first touch fires the ball; ballMoved stops either from firing
+		// again.
+		if (Input.GetKeyDown (KeyCode.Space)&&ballMoved==false) 
 		{
             FireBall(60);
             ballMoved=true;

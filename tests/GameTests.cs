@@ -92,6 +92,9 @@ public class GameTests
         Assert.Equal(Math.Round(Velocity.x),Velocity.x);
         Assert.NotEqual(GameManager.Instance._Paddle.transform.position-Ball.offset,Ball.transform.position);
 
+        Play("hit paddle","space");
+        Assert.Equal(50,Velocity.y);
+
         ExampleHost.Start();
         Play("click 1 1","touch ended");
         Assert.Equal(60,Velocity.y);
