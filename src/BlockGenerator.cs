@@ -54,7 +54,7 @@ public class BlockGenerator : MonoBehaviour
             // gives 11.5 / 1.15 + 1 = 11.
             while (currentPosition.x <= maxX)
             {
-                GameObject block=Instantiate(blockPrefab) as GameObject;
+                GameObject block=Instantiate(blockPrefab);
                 block.transform.parent=transform;
                 block.transform.localPosition=currentPosition;
                 currentPosition.x+=horizontalDistanceBetweenBlocks;
