@@ -63,12 +63,12 @@ public class BlockGenerator : MonoBehaviour
                 renderer=block.GetComponent<Renderer>();
                 // World N picks a material index from 0 to N, so blockMaterials needs at least N +
                 // 1 entries.
-                int i_=Random.Range(0,GameManager.Instance._World.WorldNumber+1);
-                renderer.material=blockMaterials[i_];
+                int materialIndex=Random.Range(0,GameManager.Instance._World.WorldNumber+1);
+                renderer.material=blockMaterials[materialIndex];
                 
                 // Health is 50, 100, 150... by material index, which also sets the points the
                 // block is worth.
-                block.GetComponent<Block>().initialHealth=(i_+1)*50;
+                block.GetComponent<Block>().initialHealth=(materialIndex+1)*50;
 
                 // GameManager counts this down as blocks are destroyed to detect the win.
                 numberOfBlocks++;
