@@ -18,10 +18,10 @@ public class Block : MonoBehaviour
     	renderer=GetComponent<Renderer>();
     }
 
-    public void TakeDamage(int amout)
+    public void TakeDamage(int amount)
     {
-    	health-=amout;
-        renderer.material=GameManager.Instance._BlockGenrator.blockHitMaterial;
+    	health-=amount;
+        renderer.material=GameManager.Instance._BlockGenerator.blockHitMaterial;
 
     	if(health<=0)
     	{

@@ -44,7 +44,7 @@ public class GameManager : MonoBehaviour
     
     
 
-    public BlockGenerator _BlockGenrator
+    public BlockGenerator _BlockGenerator
     {
         get {return blockGenerator;}
     }

@@ -67,7 +67,7 @@ public class GameTests
         Assert.Equal(3,PlayerPrefs.GetInt("WorldNumber"));
         Assert.Equal(2,PlayerPrefs.GetInt("LevelNumber"));
         Assert.Equal("Skybox_World3",RenderSettings.skybox.name);
-        BlockGenerator blockGenerator=GameManager.Instance._BlockGenrator;
+        BlockGenerator blockGenerator=GameManager.Instance._BlockGenerator;
         Block[] blocks=Object.FindObjectsOfType<Block>();
         Assert.Equal(blockGenerator.numberOfBlocks,blocks.Length);
         Assert.Equal(4,blocks.Select(b=>b.transform.position.y).Distinct().Count());
@@ -133,7 +133,7 @@ public class GameTests
         Block block=Object.FindObjectOfType<Block>();
         Play("hit block");
         Assert.Equal(block.initialHealth-50,block.health);
-        Assert.Same(GameManager.Instance._BlockGenrator.blockHitMaterial,block.GetComponent<Renderer>().material);
+        Assert.Same(GameManager.Instance._BlockGenerator.blockHitMaterial,block.GetComponent<Renderer>().material);
 
         while(block.health>0)
             Play("hit block");
