@@ -39,10 +39,10 @@ public class BlockGenerator : MonoBehaviour
         }
 
         startPosition=new Vector3(minX, startPosition.y, startPosition.z);
-        StartCoroutine(InstantiateWorld_1_Bricks());
+        StartCoroutine(InstantiateBricks());
     }
 
-    IEnumerator InstantiateWorld_1_Bricks()
+    IEnumerator InstantiateBricks()
     {
         currentPosition=startPosition;
         // Two rows per level, e.g. level 3 gives 6 rows.
